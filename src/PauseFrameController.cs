@@ -48,9 +48,10 @@ public class PauseFrameController : MonoBehaviour {
 	{
 		EffectMusicController.Instance.Play(buttonMusicEffect);
 		BackgroundMusicController.Instance.Play(titleBackMusic);
-		// timeScale is static and outlives the scene load, so it is reset first or the title would
-		// stay frozen.
+		// timeScale and isPause are static and outlive the scene load, so they are reset first or the
+		// title would stay frozen and the next run could never end.
 		Time.timeScale = 1;
+		PauseButtonController.isPause = false;
 		Application.LoadLevel(0);
 	}
 	

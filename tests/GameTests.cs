@@ -253,6 +253,17 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void BackToTitleFromPauseLeavesTheNextRunAbleToEnd()
+	{
+		StartRun();
+		Engine.Tap("PauseButton");
+		Engine.Tap("BacktitleButton");
+		Assert.Equal(1, Time.timeScale);
+		StartRun();
+		SinkToResults();
+	}
+
+	[Fact]
 	public void EscapeQuitsOnlyWhenPressedTwiceWithinAFifthOfASecond()
 	{
 		Engine.Escape();
