@@ -56,7 +56,8 @@ public class TitleButtonController : MonoBehaviour {
 		{
 			Application.LoadLevel(1);
 		}
-		// Checks release, so lifting the finger from the Help tap itself already closes the frame.
+		// Checks release; the Help tap's own click comes after this Update, so the next tap's release
+		// closes the frame.
 		if (isHelping_1 && Input.GetMouseButtonUp(0))
 		{
 			helpFrame.gameObject.SetActive(false);
