@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// One-shot sound effects on their own object that survives level loads; silent while the saved
-/// effect state is not turnOn.
+/// One-shot sound effects, silent while the saved effect state is not turnOn.
 /// </summary>
 public class EffectMusicController : MonoBehaviour {
 
@@ -15,9 +14,8 @@ public class EffectMusicController : MonoBehaviour {
 		{
 			if(instance == null)
 			{
-				GameObject effects = new GameObject("EffectMusic");
-				DontDestroyOnLoad(effects);
-				instance = effects.AddComponent<EffectMusicController>();
+				// Shares the music's object, so it survives level loads too.
+				instance = BackgroundMusicController.Instance.gameObject.AddComponent<EffectMusicController>();
 			}
 			return instance;
 		}
