@@ -108,7 +108,7 @@ namespace UnityEngine {
 		{
 			T component = new T { gameObject = this };
 			components.Add(component);
-			if (!Engine.building)
+			if(!Engine.building)
 			{
 				Engine.Wake(component);
 			}
@@ -117,7 +117,7 @@ namespace UnityEngine {
 
 		public void SendMessage(string methodName, params object[] args)
 		{
-			foreach (Component component in components.ToList())
+			foreach(Component component in components.ToList())
 			{
 				component.Call(methodName, args);
 			}
@@ -188,7 +188,7 @@ namespace UnityEngine {
 
 		public static int GetInt(string key)
 		{
-			if (values == null)
+			if(values == null)
 			{
 				values = System.IO.File.Exists(File) ? System.IO.File.ReadAllLines(File).Select(l => l.Split('='))
 					.ToDictionary(p => p[0], p => int.Parse(p[1])) : new Dictionary<string, int>();
@@ -275,11 +275,11 @@ namespace UnityEngine {
 			make();
 			building = false;
 			List<GameObject> made = objects.GetRange(first, objects.Count - first);
-			if (!inScene)
+			if(!inScene)
 			{
 				objects.RemoveRange(first, made.Count);
 			}
-			foreach (Component component in made.Where(o => inScene && o.activeInHierarchy).SelectMany(o => o.components))
+			foreach(Component component in made.Where(o => inScene && o.activeInHierarchy).SelectMany(o => o.components))
 			{
 				Wake(component);
 			}
@@ -289,15 +289,12 @@ namespace UnityEngine {
 		internal static void Wake(Component component)
 		{
 			component.Call("Awake");
-			if (!(component is Behaviour) || ((Behaviour)component).enabled)
-			{
-				component.Call("OnEnable");
-			}
+			component.Call("OnEnable");
 		}
 
 		internal static void Step(Routine routine)
 		{
-			if (routine.steps.MoveNext())
+			if(routine.steps.MoveNext())
 			{
 				WaitForSeconds wait = routine.steps.Current as WaitForSeconds;
 				routine.resumeAt = Time.time + (wait == null ? 0 : wait.seconds);
@@ -307,7 +304,7 @@ namespace UnityEngine {
 
 		public static void LoadLevel(int index)
 		{
-			foreach (GameObject gone in objects.Where(o => !o.kept).ToList())
+			foreach(GameObject gone in objects.Where(o => !o.kept).ToList())
 			{
 				End(gone);
 			}
@@ -316,15 +313,15 @@ namespace UnityEngine {
 
 		private static void End(GameObject gone)
 		{
-			if (!objects.Contains(gone))
+			if(!objects.Contains(gone))
 			{
 				return;
 			}
-			foreach (Behaviour behaviour in gone.components.OfType<Behaviour>().Where(b => b.enabled && gone.activeInHierarchy))
+			foreach(Behaviour behaviour in gone.components.OfType<Behaviour>().Where(b => b.enabled && gone.activeInHierarchy))
 			{
 				behaviour.Call("OnDisable");
 			}
-			foreach (GameObject child in objects.Where(o => o.transform.parent == gone.transform).ToList())
+			foreach(GameObject child in objects.Where(o => o.transform.parent == gone.transform).ToList())
 			{
 				End(child);
 			}
@@ -337,34 +334,34 @@ namespace UnityEngine {
 		{
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
-			if (Time.deltaTime > 0)
+			if(Time.deltaTime > 0)
 			{
 				Physics();
 			}
-			foreach (MonoBehaviour behaviour in objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
+			foreach(MonoBehaviour behaviour in objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
 			{
-				if (!behaviour.enabled || !behaviour.gameObject.activeInHierarchy || !objects.Contains(behaviour.gameObject))
+				if(!behaviour.enabled || !behaviour.gameObject.activeInHierarchy)
 				{
 					continue;
 				}
-				if (!behaviour.started)
+				if(!behaviour.started)
 				{
 					behaviour.started = true;
 					behaviour.Call("Start");
 				}
 				behaviour.Call("Update");
 			}
-			foreach (Routine routine in routines.ToList().Where(r => r.resumeAt <= Time.time))
+			foreach(Routine routine in routines.ToList().Where(r => r.resumeAt <= Time.time))
 			{
 				routines.Remove(routine);
 				Step(routine);
 			}
-			foreach (GameObject gone in destroyed)
+			foreach(GameObject gone in destroyed)
 			{
 				End(gone);
 			}
 			destroyed.Clear();
-			if (nextLevel >= 0)
+			if(nextLevel >= 0)
 			{
 				LoadLevel(nextLevel);
 				nextLevel = -1;
@@ -375,14 +372,14 @@ namespace UnityEngine {
 		/// <summary>Bodies fall by gravityScale × 9.81 and move; a body touching a trigger hears of it.</summary>
 		private static void Physics()
 		{
-			foreach (Rigidbody2D body in objects.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null && b.gameObject.activeInHierarchy))
+			foreach(Rigidbody2D body in objects.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null && b.gameObject.activeInHierarchy))
 			{
 				body.velocity.y -= body.gravityScale * 9.81f * Time.deltaTime;
 				body.transform.position += (Vector3)body.velocity * Time.deltaTime;
 				Collider2D own = body.GetComponent<Collider2D>();
-				foreach (Collider2D trigger in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider2D>()).ToList())
+				foreach(Collider2D trigger in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider2D>()).ToList())
 				{
-					if (trigger.isTrigger && trigger != own && own.Overlaps(trigger))
+					if(trigger.isTrigger && trigger != own && own.Overlaps(trigger))
 					{
 						body.gameObject.SendMessage("OnTriggerStay2D", trigger);
 					}
@@ -423,7 +420,7 @@ namespace UnityEngine {
 
 		public static void Run(float seconds)
 		{
-			for (int frame = 0; frame < (int)System.Math.Round(seconds / FrameTime); frame++)
+			for(int frame = 0; frame < (int)System.Math.Round(seconds / FrameTime); frame++)
 			{
 				Frame();
 			}
