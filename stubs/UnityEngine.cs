@@ -186,21 +186,29 @@ namespace UnityEngine {
 		private const string File = "PlayerPrefs.txt";
 		private static Dictionary<string, int> values;
 
+		/// <summary>Read from the file on first use.</summary>
+		private static Dictionary<string, int> Values
+		{
+			get
+			{
+				if(values == null)
+				{
+					values = System.IO.File.Exists(File) ? System.IO.File.ReadAllLines(File).Select(l => l.Split('='))
+						.ToDictionary(p => p[0], p => int.Parse(p[1])) : new Dictionary<string, int>();
+				}
+				return values;
+			}
+		}
+
 		public static int GetInt(string key)
 		{
-			if(values == null)
-			{
-				values = System.IO.File.Exists(File) ? System.IO.File.ReadAllLines(File).Select(l => l.Split('='))
-					.ToDictionary(p => p[0], p => int.Parse(p[1])) : new Dictionary<string, int>();
-			}
 			int value;
-			return values.TryGetValue(key, out value) ? value : 0;
+			return Values.TryGetValue(key, out value) ? value : 0;
 		}
 
 		public static void SetInt(string key, int value)
 		{
-			GetInt(key);
-			values[key] = value;
+			Values[key] = value;
 			System.IO.File.WriteAllLines(File, values.Select(p => p.Key + "=" + p.Value));
 		}
 	}
@@ -278,8 +286,9 @@ namespace UnityEngine {
 			if(!inScene)
 			{
 				objects.RemoveRange(first, made.Count);
+				return made;
 			}
-			foreach(Component component in made.Where(o => inScene && o.activeInHierarchy).SelectMany(o => o.components))
+			foreach(Component component in made.Where(o => o.activeInHierarchy).SelectMany(o => o.components))
 			{
 				Wake(component);
 			}
@@ -372,14 +381,15 @@ namespace UnityEngine {
 		/// <summary>Bodies fall by gravityScale × 9.81 and move; a body touching a trigger hears of it.</summary>
 		private static void Physics()
 		{
+			List<Collider2D> triggers = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.isTrigger).ToList();
 			foreach(Rigidbody2D body in objects.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null && b.gameObject.activeInHierarchy))
 			{
 				body.velocity.y -= body.gravityScale * 9.81f * Time.deltaTime;
 				body.transform.position += (Vector3)body.velocity * Time.deltaTime;
 				Collider2D own = body.GetComponent<Collider2D>();
-				foreach(Collider2D trigger in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider2D>()).ToList())
+				foreach(Collider2D trigger in triggers)
 				{
-					if(trigger.isTrigger && trigger != own && own.Overlaps(trigger))
+					if(trigger != own && own.Overlaps(trigger))
 					{
 						body.gameObject.SendMessage("OnTriggerStay2D", trigger);
 					}
