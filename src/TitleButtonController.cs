@@ -12,7 +12,7 @@ public class TitleButtonController : MonoBehaviour {
 	public GameObject helpFrame;
 	/// <summary>
 	/// isHelping is set by Start, where the next tap loads the game; isHelping_1 is set by Help,
-	/// where releasing the tap closes the overlay.
+	/// where the next tap closes the overlay.
 	/// </summary>
 	private bool isHelping;
 	private bool isHelping_1;
@@ -56,9 +56,8 @@ public class TitleButtonController : MonoBehaviour {
 		{
 			Application.LoadLevel(1);
 		}
-		// Checks release; the Help tap's own click comes after this Update, so the next tap's release
-		// closes the frame.
-		if (isHelping_1 && Input.GetMouseButtonUp(0))
+		// Checks press, not release, so the release of the Help tap itself cannot close the frame.
+		if (isHelping_1 && Input.GetMouseButtonDown(0))
 		{
 			helpFrame.gameObject.SetActive(false);
 			isHelping_1 = false;

@@ -9,6 +9,7 @@ public static class Scenes {
 
 	public static void Level(int index)
 	{
+		Make("tk2dUIManager", 0, 0).AddComponent<tk2dUIManager>();
 		if(index == 0)
 		{
 			TitleButtonController title = Add<TitleButtonController>(Make("Title", 0, 0));
@@ -56,7 +57,6 @@ public static class Scenes {
 			Trigger(Make("later", 0, -252.75f), 1280, 20.5f).tag = "later";
 		}
 		Make("Quit", 0, 0).AddComponent<Quit>();
-		Make("tk2dUIManager", 0, 0).AddComponent<tk2dUIManager>();
 	}
 
 	public static void Prefab(string path)

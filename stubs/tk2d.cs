@@ -25,7 +25,7 @@ public class tk2dUIItem : MonoBehaviour {
 }
 
 /// <summary>
-/// The scene's input pass for tk2dUIItem; the scenes place it last, so it runs after the other
+/// The scene's input pass for tk2dUIItem; the scenes place it first, so it runs before the other
 /// scripts' Update.
 /// </summary>
 public class tk2dUIManager : MonoBehaviour {

@@ -100,14 +100,12 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void HelpStaysUntilTheNextTapIsReleased()
+	public void HelpStaysUntilTheNextTap()
 	{
 		Engine.Tap("HelpButton");
 		Engine.Run(0.5f);
 		Assert.False(Answers("StartButton") || Answers("AudioButton") || Answers("ShareButton") || Answers("HelpButton"));
-		Engine.Press(GameObject.Find("StartButton").transform.position);
-		Assert.NotNull(GameObject.Find("HelpFrame"));
-		Engine.Release();
+		Engine.Tap("StartButton");
 		Assert.Null(GameObject.Find("HelpFrame"));
 		Assert.True(Answers("StartButton") && Answers("AudioButton") && Answers("ShareButton") && Answers("HelpButton"));
 	}
