@@ -27,7 +27,7 @@ public class Quit : MonoBehaviour {
 	}
 
 	IEnumerator quit(){
-		// Real-time wait, so it stalls while timeScale is 0.
+		// Game-time wait, so it stalls while timeScale is 0.
 		yield return new WaitForSeconds(0.2f);
 		isCanQuit=true;
 	}
