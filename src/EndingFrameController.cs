@@ -19,7 +19,7 @@ public class EndingFrameController : MonoBehaviour {
 	/// Set by player.CountTopScore before this panel is spawned, and reset on leaving so the next
 	/// run starts without the badge.
 	/// </summary>
-	public static bool isnewrecore=false;
+	public static bool isNewRecord=false;
 
 
 	
@@ -33,7 +33,7 @@ public class EndingFrameController : MonoBehaviour {
 		// last stored.
 		endingScore.GetComponent<tk2dTextMesh>().text = player.Score + "m";
 		endingtopScore.GetComponent<tk2dTextMesh>().text = player.top1 + "m\n" + player.top2 + "m\n" + player.top3 + "m";
-		if(isnewrecore)
+		if(isNewRecord)
 		{
 			newrecord.SetActive(true);
 		}
@@ -71,7 +71,7 @@ public class EndingFrameController : MonoBehaviour {
 		Application.LoadLevel(1);
 		// A static survives the scene load, so it must be cleared here or the badge would reappear
 		// after the next run.
-		isnewrecore = false;
+		isNewRecord = false;
 
 	}
 
@@ -80,7 +80,7 @@ public class EndingFrameController : MonoBehaviour {
 		EffectMusicController.Instance.Play(buttonMusicEffect);
 		BackgroundMusicController.Instance.Play(titleBackMusic);
 		Application.LoadLevel(0);
-		isnewrecore = false;
+		isNewRecord = false;
 
 	}
 	

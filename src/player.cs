@@ -244,7 +244,7 @@ public class player : MonoBehaviour {
 			top3 = top2;
 			top2 = top1;
 			top1 = Score;
-			EndingFrameController.isnewrecore = true;
+			EndingFrameController.isNewRecord = true;
 		}
 		else if(Score >= top2)
 		{

@@ -201,12 +201,12 @@ public class GameTests {
 			PlayerPrefs.SetInt("5a", top[0]);
 			PlayerPrefs.SetInt("5b", top[1]);
 			PlayerPrefs.SetInt("5c", top[2]);
-			EndingFrameController.isnewrecore = false;
+			EndingFrameController.isNewRecord = false;
 			Engine.LoadLevel(1);
 			Until(() => player.isDeath);
 			Assert.Equal(top.Skip(3), new[] { PlayerPrefs.GetInt("5a"), PlayerPrefs.GetInt("5b"), PlayerPrefs.GetInt("5c") });
 			// Only a new best sets the badge; a score equal to the best goes second without it.
-			Assert.Equal(top == cases[0], EndingFrameController.isnewrecore);
+			Assert.Equal(top == cases[0], EndingFrameController.isNewRecord);
 		}
 	}
 
@@ -223,7 +223,7 @@ public class GameTests {
 		Assert.Equal(player.Score + "m\n0m\n0m", GameObject.Find("endingtopScore").GetComponent<tk2dTextMesh>().text);
 		Assert.NotNull(GameObject.Find("newrecord"));
 		Engine.Tap("ending_ReplayButton");
-		Assert.False(EndingFrameController.isnewrecore);
+		Assert.False(EndingFrameController.isNewRecord);
 		SinkToResults();
 		Engine.Frame();
 		Assert.Null(GameObject.Find("newrecord"));
