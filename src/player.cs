@@ -14,8 +14,8 @@ public class player : MonoBehaviour {
 	private bool istrigger;
 	private bool firstJump;
 	public static bool isDeath;
-	public static bool isDeath1;
-	private bool ispalydeathanimation;
+	public static bool isDeathInAir;
+	private bool isDeathAnimationPlayed;
 	public static int Score;
 	public static int top1;
 	public static int top2;
@@ -40,8 +40,8 @@ public class player : MonoBehaviour {
 		istrigger = false;
 		firstJump=false;
 		isDeath=false;
-		isDeath1=false;
-		ispalydeathanimation=false;
+		isDeathInAir=false;
+		isDeathAnimationPlayed=false;
 	}
 
 	private void Start () {
@@ -56,10 +56,10 @@ public class player : MonoBehaviour {
 		}
 		ScoreFrame.GetComponent<tk2dTextMesh>().text=Score+"m";
 
-		if(isDeath1){
+		if(isDeathInAir){
 			// A death in the air plays the splash only once the body has fallen to -251.
-			if(transform.position.y <= -251&&!ispalydeathanimation){
-				ispalydeathanimation=true;
+			if(transform.position.y <= -251&&!isDeathAnimationPlayed){
+				isDeathAnimationPlayed=true;
 				rigidbody2D.velocity = new Vector2(0, 0);
 				rigidbody2D.gravityScale = 0;
 				WaterDie();
@@ -89,7 +89,7 @@ public class player : MonoBehaviour {
 					// ≥ 369 are ignored, which keeps the pause button clear.
 					if(this.transform.position.y>-202.5f){
 						isDeath = true;
-						isDeath1 = true;
+						isDeathInAir = true;
 						print("die in the sky");
 						rigidbody2D.velocity = new Vector2(0, 200);
 						pauseButton.GetComponent<tk2dUIItem>().enabled=false;
@@ -105,7 +105,7 @@ public class player : MonoBehaviour {
 				// 383.8, 345.4, 310.9, 279.8. Below 300, any tap kills.
 				if(Camera.main.ScreenToWorldPoint(Input.mousePosition).y<369&&!PauseButtonController.isPause&&force < 300){
 					isDeath = true;
-					isDeath1 = true;
+					isDeathInAir = true;
 					print("force is less");
 					rigidbody2D.velocity = new Vector2(0, 200);
 					pauseButton.GetComponent<tk2dUIItem>().enabled=false;
