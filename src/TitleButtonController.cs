@@ -11,11 +11,11 @@ public class TitleButtonController : MonoBehaviour {
 	private tk2dUIItem startButton;
 	public GameObject helpFrame;
 	/// <summary>
-	/// isHelping is set by Start, where the next tap loads the game; isHelping_1 is set by Help,
-	/// where the next tap closes the overlay.
+	/// isHelping is set by Start, where the next tap loads the game; isHelpOnly is set by Help,
+	/// where the next tap only closes the overlay.
 	/// </summary>
 	private bool isHelping;
-	private bool isHelping_1;
+	private bool isHelpOnly;
 	private bool isMusicPlaying;
 
 	public AudioClip backTitleMusic;
@@ -57,10 +57,10 @@ public class TitleButtonController : MonoBehaviour {
 			Application.LoadLevel(1);
 		}
 		// Checks press, not release, so the release of the Help tap itself cannot close the frame.
-		if (isHelping_1 && Input.GetMouseButtonDown(0))
+		if (isHelpOnly && Input.GetMouseButtonDown(0))
 		{
 			helpFrame.gameObject.SetActive(false);
-			isHelping_1 = false;
+			isHelpOnly = false;
 			audioButton.enabled = true;
 			shareButton.enabled = true;
 			helpButton.enabled = true;
@@ -114,7 +114,7 @@ public class TitleButtonController : MonoBehaviour {
 	{
 		EffectMusicController.Instance.Play(buttonMusicEffect);
 		helpFrame.gameObject.SetActive(true);
-		isHelping_1 = true;
+		isHelpOnly = true;
 		// All buttons are disabled while help shows so taps close it instead of firing them.
 		audioButton.enabled = false;
 		shareButton.enabled = false;
