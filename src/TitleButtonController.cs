@@ -59,7 +59,7 @@ public class TitleButtonController : MonoBehaviour {
 		// Checks press, not release, so the release of the Help tap itself cannot close the frame.
 		if (isHelpOnly && Input.GetMouseButtonDown(0))
 		{
-			helpFrame.gameObject.SetActive(false);
+			helpFrame.SetActive(false);
 			isHelpOnly = false;
 			audioButton.enabled = true;
 			shareButton.enabled = true;
@@ -113,7 +113,7 @@ public class TitleButtonController : MonoBehaviour {
 	private void HelpEvent()
 	{
 		EffectMusicController.Instance.Play(buttonMusicEffect);
-		helpFrame.gameObject.SetActive(true);
+		helpFrame.SetActive(true);
 		isHelpOnly = true;
 		// All buttons are disabled while help shows so taps close it instead of firing them.
 		audioButton.enabled = false;
@@ -126,7 +126,7 @@ public class TitleButtonController : MonoBehaviour {
 	{
 		EffectMusicController.Instance.Play(buttonMusicEffect);
 		// Start shows the help frame first; the game scene loads on the next tap in Update.
-		helpFrame.gameObject.SetActive(true);
+		helpFrame.SetActive(true);
 		isHelping = true;
 	}
 
