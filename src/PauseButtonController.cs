@@ -37,8 +37,8 @@ public class PauseButtonController : MonoBehaviour {
 		// Freezes physics, Update deltas and WaitForSeconds coroutines until ContinueEvent sets it
 		// back to 1.
 		Time.timeScale = 0;
-		GameObject temp_pause = Resources.Load("PausePrefab") as GameObject;
-		Instantiate(temp_pause, temp_pause.transform.position, Quaternion.identity);
+		GameObject pausePrefab = Resources.Load("PausePrefab") as GameObject;
+		Instantiate(pausePrefab, pausePrefab.transform.position, Quaternion.identity);
 		// Disabled so a second tap cannot stack another pause panel; PauseFrameController
 		// re-enables it.
 		pauseButton.enabled = false;

@@ -223,8 +223,8 @@ public class player : MonoBehaviour {
 		waterDie.SetActive(false);
 		yield return new WaitForSeconds(0.8f);
 		BackgroundMusicController.Instance.Play(resultBackMusic);
-		GameObject temp_ending = Resources.Load("EndingPrefab") as GameObject;
-		Instantiate(temp_ending, temp_ending.transform.position, Quaternion.identity);
+		GameObject endingPrefab = Resources.Load("EndingPrefab") as GameObject;
+		Instantiate(endingPrefab, endingPrefab.transform.position, Quaternion.identity);
 
 	}
 	IEnumerator EffectMiss(){
